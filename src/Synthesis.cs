@@ -20,7 +20,6 @@ namespace Meldedex
         eight
     }
 
-    public delegate void ActiveImage(Sprite mS);
     public class Synthesis : MonoBehaviour
     {
 
