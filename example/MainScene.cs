@@ -5,7 +5,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The main scene, built in code in place of the engine's scene: every object that a script's
-/// field names, named after that field and wired as the scripts expect.
+/// field names, named after that field and wired as the scripts expect. Roots made later are
+/// drawn over those made before.
 /// </summary>
 public static class MainScene
 {
@@ -13,9 +14,30 @@ public static class MainScene
 
     public static void Load()
     {
+        // 练兵界面，开场时在主界面之下，好让存下的兵和每小时白银先载入
+        GameObject training = NewScreen("m_SynthesisBG", true);
+        Synthesis synthesis = training.AddComponent<Synthesis>();
+        synthesis.m_AllCarrier = Enumerable.Range(0, Slots).Select(i => New("m_AllCarrier" + i, training)).ToArray();
+        foreach (GameObject slot in synthesis.m_AllCarrier)
+        {
+            slot.tag = m_LevelType.zero.ToString();
+        }
+        synthesis.m_TimeObtain = NewText("m_TimeObtain", training);
+        synthesis.m_Training_btn = NewButton("m_Training_btn", training);
+        synthesis.m_Sell_btn = NewButton("m_Sell_btn", training);
+        synthesis.m_Sell_btn.tag = "sell";
+        synthesis.m_TempImage = New("m_TempImage", training, false).AddComponent<Image>();
+        synthesis.m_Back_btn = NewButton("m_Back_btn", training);
+        synthesis.Arms = New("Arms", training, false);
+        synthesis.Arms.AddComponent<Image>().sprite = new Sprite();
+        synthesis.Arms.AddComponent<PropDrag>();
+        NewText("Text", synthesis.Arms);
+
         // 主界面
-        GameObject main = New("MainBg", null);
+        GameObject main = NewScreen("MainBg", true);
+        synthesis.m_GameBG = main;
         MainBg mainBg = main.AddComponent<MainBg>();
+        mainBg.m_SynthesisBG = training;
         mainBg.m_FristBG = New("m_FristBG", main, false);
         mainBg.CloseFrist = NewButton("CloseFrist", mainBg.m_FristBG);
         mainBg.Pointsoldier_btn = NewButton("Pointsoldier_btn", main);
@@ -51,29 +73,8 @@ public static class MainScene
         info.SilverText = NewText("SilverText", info.gameObject);
         info.Exp = NewText("Exp", info.gameObject);
 
-        // 练兵界面，开场时在主界面之下，好让存下的兵和每小时白银先载入
-        GameObject training = New("m_SynthesisBG", null);
-        Synthesis synthesis = training.AddComponent<Synthesis>();
-        mainBg.m_SynthesisBG = training;
-        synthesis.m_AllCarrier = Enumerable.Range(0, Slots).Select(i => New("m_AllCarrier" + i, training)).ToArray();
-        foreach (GameObject slot in synthesis.m_AllCarrier)
-        {
-            slot.tag = m_LevelType.zero.ToString();
-        }
-        synthesis.m_TimeObtain = NewText("m_TimeObtain", training);
-        synthesis.m_Training_btn = NewButton("m_Training_btn", training);
-        synthesis.m_Sell_btn = NewButton("m_Sell_btn", training);
-        synthesis.m_Sell_btn.tag = "sell";
-        synthesis.m_TempImage = New("m_TempImage", training, false).AddComponent<Image>();
-        synthesis.m_Back_btn = NewButton("m_Back_btn", training);
-        synthesis.m_GameBG = main;
-        synthesis.Arms = New("Arms", training, false);
-        synthesis.Arms.AddComponent<Image>().sprite = new Sprite();
-        synthesis.Arms.AddComponent<PropDrag>();
-        NewText("Text", synthesis.Arms);
-
         // 民情界面
-        GameObject events = New("Pubilcsentimentbg", null, false);
+        GameObject events = NewScreen("Pubilcsentimentbg", false);
         Publicsentiment sentiment = events.AddComponent<Publicsentiment>();
         mainBg.Pubilcsentimentbg = events;
         sentiment.m_StoryText = NewText("m_StoryText", events);
@@ -85,12 +86,10 @@ public static class MainScene
         sentiment.m_Back_btn = NewButton("m_Back_btn", events);
         sentiment.m_MainBG = main;
 
-        GameObject begin = New("m_BeginBG", null);
-        Button beginButton = NewButton("m_BeginBtn", begin);
         ReadJson readJson = New("ReadJson", null).AddComponent<ReadJson>();
         readJson.m_synthesis = synthesis;
-        readJson.m_BeginBG = begin;
-        readJson.m_BeginBtn = beginButton;
+        readJson.m_BeginBG = NewScreen("m_BeginBG", true);
+        readJson.m_BeginBtn = NewButton("m_BeginBtn", readJson.m_BeginBG);
     }
 
     static GameObject New(string name, GameObject parent, bool active = true)
@@ -99,6 +98,14 @@ public static class MainScene
         gameObject.SetActive(active);
         gameObject.transform.SetParent(parent?.transform);
         return gameObject;
+    }
+
+    /// <summary>A full screen: its Image covers the roots made before it.</summary>
+    static GameObject NewScreen(string name, bool active)
+    {
+        GameObject screen = New(name, null, active);
+        screen.AddComponent<Image>();
+        return screen;
     }
 
     static Button NewButton(string name, GameObject parent) => New(name, parent).AddComponent<Button>();

@@ -42,7 +42,7 @@ public static class Program
             }
             else if (words[0] == "show" && words.Length == 1)
             {
-                foreach (GameObject root in Engine.GetRootGameObjects())
+                foreach (GameObject root in Engine.GetRootGameObjects().Where(Shown))
                 {
                     Show(root.transform, "");
                 }
@@ -60,7 +60,8 @@ public static class Program
     /// <summary>Clicks the shown button of that name.</summary>
     public static void Click(string name)
     {
-        Button button = GameObject.Find(name)?.GetComponent<Button>();
+        Button button = Engine.GetRootGameObjects().SelectMany(r => r.GetComponentsInChildren<Button>())
+            .FirstOrDefault(b => b.name == name && Shown(b.gameObject));
         if (button == null)
         {
             Console.WriteLine("no button shown named " + name);
@@ -84,7 +85,7 @@ public static class Program
             Console.WriteLine("no such slot");
             return;
         }
-        if (slots[source].transform.childCount == 0 || !slots[source].activeInHierarchy)
+        if (slots[source].transform.childCount == 0 || !Shown(slots[source]))
         {
             Console.WriteLine("no unit shown in slot " + source);
             return;
@@ -96,6 +97,19 @@ public static class Program
         unit.OnBeginDrag(eventData);
         unit.OnDrag(eventData);
         unit.OnEndDrag(eventData);
+    }
+
+    /// <summary>Active, and not covered by a full screen (a root with an Image) made after its root.</summary>
+    public static bool Shown(GameObject gameObject)
+    {
+        Transform root = gameObject.transform;
+        while (root.parent != null)
+        {
+            root = root.parent;
+        }
+        GameObject[] roots = Engine.GetRootGameObjects();
+        return gameObject.activeInHierarchy
+            && !roots.Skip(Array.IndexOf(roots, root.gameObject) + 1).Any(r => r.activeSelf && r.GetComponent<Image>() != null);
     }
 
     /// <summary>Prints the shown objects: name, tag, text, a bar's fill, a disabled button.</summary>
@@ -111,7 +125,7 @@ public static class Program
         Console.WriteLine(indent + transform.name
             + (transform.tag == "Untagged" ? "" : " <" + transform.tag + ">")
             + (text == null ? "" : ": " + text.text)
-            + (image == null ? "" : " [fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + "]")
+            + (image == null || transform.parent == null ? "" : " [fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + "]")
             + (button != null && !button.interactable ? " (disabled)" : ""));
         for (int i = 0; i < transform.childCount; i++)
         {

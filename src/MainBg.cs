@@ -170,9 +170,8 @@ namespace Meldedex
         /// </summary>
         private void ClickArtofwar()
         {
-            // RandomProp is always called with "将士" here, so every rank pays 100 experience for 1
-            // to 5 points. If experience is short it returns 0 and the save still runs.
-            int exp= RandomProp("将士");
+            // If experience is short RandomProp returns 0 and the save still runs.
+            int exp= RandomProp(Gamedeploy.m_Post[Gamedeploy.Prestige]);
             Debug.Log("兵法" + exp);
             Gamedeploy.Resourceful += exp;
             Gamedeploy.SaveDate();
@@ -180,7 +179,7 @@ namespace Meldedex
 
         private void ClickEtiquette()
         {
-            int exp = RandomProp("将士");
+            int exp = RandomProp(Gamedeploy.m_Post[Gamedeploy.Prestige]);
             Debug.Log("礼仪" + exp);
             Gamedeploy.Character += exp;
             Gamedeploy.SaveDate();
@@ -188,7 +187,7 @@ namespace Meldedex
 
         private void ClickMoral()
         {
-            int exp = RandomProp("将士");
+            int exp = RandomProp(Gamedeploy.m_Post[Gamedeploy.Prestige]);
             Debug.Log("道德" + exp);
             Gamedeploy.Deyi += exp;
             Gamedeploy.SaveDate();
@@ -196,7 +195,7 @@ namespace Meldedex
 
         private void ClickHistory()
         {
-            int exp = RandomProp("将士");
+            int exp = RandomProp(Gamedeploy.m_Post[Gamedeploy.Prestige]);
             Debug.Log("历史" + exp);
             Gamedeploy.Knowledge += exp;
             Gamedeploy.SaveDate();

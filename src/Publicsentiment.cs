@@ -196,7 +196,7 @@ namespace Meldedex
                     return false;
                 }
                 Gamedeploy.Silver -= num;
-                Debug.Log("白银:" + Gamedeploy.Prestige);
+                Debug.Log("白银:" + Gamedeploy.Silver);
                 Gamedeploy.SaveDate();
                 return true;
             }

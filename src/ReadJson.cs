@@ -71,6 +71,7 @@ namespace Meldedex
         private void Awake()
         {
             Instance = this;
+            Read();
 
             //判断如果“第一次”数据为0，该玩家为第一次，界面显示IsfristBg，更改该值为“1”
            if(PlayerPrefs.GetInt("第一次")== 0)
@@ -242,7 +243,7 @@ namespace Meldedex
         /// </summary>
         public Data GetTextdata(int Index)
         {
-            // m_Alldata is only filled by Read, so this needs Read to have run first.
+            // m_Alldata is filled by Read, which Awake calls.
             Data data = m_Alldata[Index];
             return data;
         }

@@ -168,8 +168,6 @@ namespace Meldedex
                 {
 
                     // Only the presence of this key matters on load; its value is the slot index.
-                    // Keys of slots that became empty are never deleted here, so they still load
-                    // as occupied.
                     PlayerPrefs.SetString("位置" + i, i.ToString());
                     PlayerPrefs.SetInt("等级" + i, ReturnLevel(m_AllCarrier[i].tag));
                     // Flushes inside the loop, once per occupied slot.
@@ -177,6 +175,7 @@ namespace Meldedex
                 }
                 else
                 {
+                    PlayerPrefs.SetString("位置" + i, string.Empty);
                     Debug.Log("" + i);
                 }
 

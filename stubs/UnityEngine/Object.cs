@@ -95,8 +95,7 @@ namespace UnityEngine
             Engine.Refresh(this);
         }
 
-        /// <summary>The first object of that name that is active in the hierarchy, or null.</summary>
-        public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+        public T[] GetComponentsInChildren<T>() => components.OfType<T>().Concat(transform.children.SelectMany(c => c.gameObject.GetComponentsInChildren<T>())).ToArray();
     }
 
     public class Component : Object
