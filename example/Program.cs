@@ -19,46 +19,52 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
-            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0)
-            {
-                continue;
-            }
-            if (words[0] == "click" && words.Length == 2)
-            {
-                Click(words[1]);
-            }
-            else if (words[0] == "drag" && words.Length == 3)
-            {
-                Drag(words[1], words[2]);
-            }
-            else if (words[0] == "key" && words.Length == 2 && Enum.TryParse(words[1], out KeyCode key))
-            {
-                Input.Press(key);
-            }
-            else if (words[0] == "wait" && words.Length == 2 && double.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out double seconds))
-            {
-                Engine.Run(seconds);
-            }
-            else if (words[0] == "show" && words.Length == 1)
-            {
-                foreach (GameObject root in Engine.GetRootGameObjects().Where(Shown))
-                {
-                    Show(root.transform, "");
-                }
-            }
-            else
-            {
-                Console.WriteLine("unknown command: " + line);
-                continue;
-            }
-            Engine.Frame();
+            Command(line);
         }
         Engine.Quit();
     }
 
+    /// <summary>Carries out one typed command, then runs a frame.</summary>
+    public static void Command(string line)
+    {
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+        {
+            return;
+        }
+        if (words[0] == "click" && words.Length == 2)
+        {
+            Click(words[1]);
+        }
+        else if (words[0] == "drag" && words.Length == 3)
+        {
+            Drag(words[1], words[2]);
+        }
+        else if (words[0] == "key" && words.Length == 2 && Enum.TryParse(words[1], out KeyCode key))
+        {
+            Input.Press(key);
+        }
+        else if (words[0] == "wait" && words.Length == 2 && double.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out double seconds))
+        {
+            Engine.Run(seconds);
+        }
+        else if (words[0] == "show" && words.Length == 1)
+        {
+            foreach (GameObject root in Engine.GetRootGameObjects().Where(Shown))
+            {
+                Show(root.transform, "");
+            }
+        }
+        else
+        {
+            Console.WriteLine("unknown command: " + line);
+            return;
+        }
+        Engine.Frame();
+    }
+
     /// <summary>Clicks the shown button of that name.</summary>
-    public static void Click(string name)
+    static void Click(string name)
     {
         Button button = Engine.GetRootGameObjects().SelectMany(r => r.GetComponentsInChildren<Button>())
             .FirstOrDefault(b => b.name == name && Shown(b.gameObject));
@@ -75,7 +81,7 @@ public static class Program
     }
 
     /// <summary>Drags the unit in slot FROM onto slot TO, or onto the sell button with "sell".</summary>
-    public static void Drag(string from, string to)
+    static void Drag(string from, string to)
     {
         GameObject[] slots = Synthesis.Instance.m_AllCarrier;
         int source, target = -1;
@@ -100,7 +106,7 @@ public static class Program
     }
 
     /// <summary>Active, and not covered by a full screen (a root with an Image) made after its root.</summary>
-    public static bool Shown(GameObject gameObject)
+    static bool Shown(GameObject gameObject)
     {
         Transform root = gameObject.transform;
         while (root.parent != null)
