@@ -16,14 +16,15 @@ namespace UnityEngine
         public static GameObject Instantiate(GameObject original)
         {
             GameObject copy = Copy(original, null);
-            Engine.Refresh(copy);
+            copy.SetActive(original.activeSelf);
             return copy;
         }
 
         static GameObject Copy(GameObject original, Transform parent)
         {
             GameObject copy = new GameObject(original.name) { tag = original.tag };
-            copy.activeSelf = original.activeSelf;
+            // The copy wakes only once it is whole.
+            copy.activeSelf = parent != null && original.activeSelf;
             copy.transform.parent = parent;
             copy.transform.localPosition = original.transform.localPosition;
             copy.transform.localScale = original.transform.localScale;
