@@ -99,6 +99,13 @@ namespace Meldedex
         /// </summary>
         public static Dictionary<string, int> m_Promotion = new Dictionary<string, int>
         { { "将士", 100 }, { "校尉", 300 }, { "将军", 500 }, { "元帅", 0 } };
+
+        /// <summary>
+        /// 阅历 paid for one study click at each rank, as RandomProp takes it; the study buttons
+        /// show it.
+        /// </summary>
+        public static Dictionary<string, int> m_Study = new Dictionary<string, int>
+        { { "将士", 100 }, { "校尉", 500 }, { "将军", 1000 }, { "元帅", 2000 } };
         /// <summary>
         /// 获取随机数，概率性根据不同的概率结果
         /// </summary>

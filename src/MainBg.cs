@@ -106,6 +106,7 @@ namespace Meldedex
         void Start()
         {
             Init();
+            ShowPromotion();
         }
 
         private void Init()
@@ -240,9 +241,9 @@ namespace Meldedex
 
         private void ShowPromotion()
         {
-            // Reads the new rank's threshold because Prestige was raised first; for example, after
-            // reaching 校尉 the text shows 300.
-            int num = Gamedeploy.m_Promotion[Gamedeploy.m_Post[Gamedeploy.Prestige]];
+            // Shows the study price of the current rank; for example, after reaching 校尉 the text
+            // shows 500.
+            int num = Gamedeploy.m_Study[Gamedeploy.m_Post[Gamedeploy.Prestige]];
             string str = "阅历：" + num;
             Artofwar_text.text = str;
             Etiquette_text.text = str;

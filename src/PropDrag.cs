@@ -63,12 +63,12 @@ namespace Meldedex
 
         public void OnEndDrag(PointerEventData eventData)
         {
-            // pointerEnter is the object under the pointer on release; the checks below assume it
-            // is not null.
+            // pointerEnter is the object under the pointer on release; it is null where nothing
+            // lies under the pointer, and then the item stays where it was.
             GameObject pos = eventData.pointerEnter;
             // Merge condition: the drop target has the same level tag as this item and sits in a
             // different slot.
-            if (pos.tag == transform.tag && pos.transform.parent.name != transform.parent.name)
+            if (pos != null && pos.tag == transform.tag && pos.transform.parent.name != transform.parent.name)
             {
                 if(pos.transform.GetChild(0) != null)
                 {
@@ -101,7 +101,7 @@ namespace Meldedex
             }
 
             // This test sees the tag as it stands after any merge above.
-            if (pos.tag == m_LevelType.zero.ToString())
+            if (pos != null && pos.tag == m_LevelType.zero.ToString())
             {
                 string parenttag = transform.parent.tag;
                 transform.parent.tag= m_LevelType.zero.ToString();
@@ -113,7 +113,7 @@ namespace Meldedex
                 pos.tag = parenttag;
             }
 
-            if (pos.tag == "sell")
+            if (pos != null && pos.tag == "sell")
             {
                 // Reads this item's own tag, not its parent's. An unknown tag returns 100, which
                 // would be out of range in m_sellprice.

@@ -200,7 +200,7 @@ namespace Meldedex
         private void Read()
         {
             // Reads from the project's data folder on disk instead of through Resources.Load.
-            StreamReader sr = new StreamReader(Application.dataPath + "/Resources" + "/deploy.json");
+            using StreamReader sr = new StreamReader(Application.dataPath + "/Resources" + "/deploy.json");
             string jsonStr = sr.ReadToEnd();
             JsonData _json = JsonMapper.ToObject(jsonStr);
             Debug.Log(_json.Count);

@@ -86,7 +86,9 @@ public class JobTests
         Play.Run("click m_BeginBtn", "click Promotion_btn");
         Assert.Equal(1, PlayerPrefs.GetInt("官阶"));
         Assert.Equal(20, Gamedeploy.Popular);
-        Assert.Equal("阅历：300", Main.History_text.text);
+        Assert.Equal("阅历：500", Main.History_text.text);
+        Play.Launch(false);
+        Assert.Equal("阅历：500", Main.Artofwar_text.text);
     }
 
     [Fact]
@@ -131,6 +133,11 @@ public class JobTests
         Assert.False(Synthesis.Instance.m_TempImage.gameObject.activeSelf);
         Assert.Equal(new[] { "", "Lv:2", "", "Lv:1", "Lv:1" }, Enumerable.Range(0, 5).Select(Play.Unit));
         Assert.Equal(new[] { "zero", "two", "zero", "one", "one" }, Enumerable.Range(0, 5).Select(i => Play.Slot(i).tag));
+        PropDrag unit = Play.Slot(3).transform.GetChild(0).GetComponent<PropDrag>();
+        unit.OnBeginDrag(null);
+        unit.OnEndDrag(new UnityEngine.EventSystems.PointerEventData());
+        Assert.False(Synthesis.Instance.m_TempImage.gameObject.activeSelf);
+        Assert.Equal("Lv:1", Play.Unit(3));
         Play.Run("drag 1 sell");
         Assert.Equal("", Play.Unit(1));
         Assert.Equal("zero", Play.Slot(1).tag);
