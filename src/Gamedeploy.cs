@@ -80,7 +80,7 @@ namespace Meldedex
         public static List<int> m_sellprice = new List<int> { 5, 10, 20, 40, 60, 100, 200, 300 };
 
         /// <summary>
-        /// Must have the same count as m_stor and sum to 100, or GetRandmIndex can return an index
+        /// Must have the same count as m_stor and sum to 100, or GetRandomIndex can return an index
         /// that has no story.
         /// </summary>
         public static List<int> m_Probability = new List<int> { 20, 20, 15, 35, 10 };
@@ -109,30 +109,30 @@ namespace Meldedex
         /// <summary>
         /// 获取随机数，概率性根据不同的概率结果
         /// </summary>
-        public static int GetRandmIndex()
+        public static int GetRandomIndex()
         {
-            // Random.Range with int arguments excludes the upper bound, so randm is in 1..100.
-            int randm = Random.Range(1, 101);
+            // Random.Range with int arguments excludes the upper bound, so roll is in 1..100.
+            int roll = Random.Range(1, 101);
             int num = 0;
-            // Weights are cumulative: 20,40,55,90,100. Because the test is strict "<", randm 1..19
-            // gives index 0, 20..39 gives 1, and so on; randm 100 matches no bucket.
+            // Weights are cumulative: 20,40,55,90,100. Because the test is strict "<", roll 1..19
+            // gives index 0, 20..39 gives 1, and so on; roll 100 matches no bucket.
             for (int i = 0; i < m_Probability.Count; i++)
             {
                 int p = m_Probability[i];
                 num += p;
-                if (randm < num)
+                if (roll < num)
                 {
                     return i;
                 }
             }
-            // Fallback for a roll past every bucket (randm 100), which adds to index 0's share.
+            // Fallback for a roll past every bucket (roll 100), which adds to index 0's share.
             return 0;
         }
         /// <summary>
         /// Countdown is not saved, so the muster timer always restarts from its initial value after
         /// a restart.
         /// </summary>
-        public static void SaveDate()
+        public static void SaveData()
         {
             PlayerPrefs.SetInt("官阶", Prestige);
             PlayerPrefs.SetInt("白银", Silver);
@@ -149,7 +149,7 @@ namespace Meldedex
         /// GetInt returns 0 for a missing key, so a missing save resets every value to 0 rather
         /// than to the field defaults.
         /// </summary>
-        public static void Getdate()
+        public static void GetData()
         {
             Prestige = PlayerPrefs.GetInt("官阶");
             Silver = PlayerPrefs.GetInt("白银");

@@ -89,12 +89,12 @@ namespace Meldedex
         /// Called by ReadJson.Awake on first launch; Instance must already be set by this object's
         /// Awake.
         /// </summary>
-        public void ShowFristBG()
+        public void ShowFirstBG()
         {
             m_FristBG.SetActive(true);
         }
 
-        private void CloseFristBG()
+        private void CloseFirstBG()
         {
             m_FristBG.SetActive(false);
         }
@@ -123,7 +123,7 @@ namespace Meldedex
             Sentiment_btn.onClick.AddListener(ClickSentiment);
             Training_btn.onClick.AddListener(ClickTraining);
             Promotion_btn.onClick.AddListener(ClickPromotion);
-            CloseFrist.onClick.AddListener(CloseFristBG);
+            CloseFrist.onClick.AddListener(CloseFirstBG);
         }
 
         // Update is called once per frame
@@ -175,7 +175,7 @@ namespace Meldedex
             int exp= RandomProp(Gamedeploy.m_Post[Gamedeploy.Prestige]);
             Debug.Log("兵法" + exp);
             Gamedeploy.Resourceful += exp;
-            Gamedeploy.SaveDate();
+            Gamedeploy.SaveData();
         }
 
         private void ClickEtiquette()
@@ -183,7 +183,7 @@ namespace Meldedex
             int exp = RandomProp(Gamedeploy.m_Post[Gamedeploy.Prestige]);
             Debug.Log("礼仪" + exp);
             Gamedeploy.Character += exp;
-            Gamedeploy.SaveDate();
+            Gamedeploy.SaveData();
         }
 
         private void ClickMoral()
@@ -191,7 +191,7 @@ namespace Meldedex
             int exp = RandomProp(Gamedeploy.m_Post[Gamedeploy.Prestige]);
             Debug.Log("道德" + exp);
             Gamedeploy.Deyi += exp;
-            Gamedeploy.SaveDate();
+            Gamedeploy.SaveData();
         }
 
         private void ClickHistory()
@@ -199,7 +199,7 @@ namespace Meldedex
             int exp = RandomProp(Gamedeploy.m_Post[Gamedeploy.Prestige]);
             Debug.Log("历史" + exp);
             Gamedeploy.Knowledge += exp;
-            Gamedeploy.SaveDate();
+            Gamedeploy.SaveData();
         }
 
         private void ClickSentiment()
@@ -236,7 +236,7 @@ namespace Meldedex
                 ShowPromotion();
             }
             // Saves even when no promotion happened.
-            Gamedeploy.SaveDate();
+            Gamedeploy.SaveData();
         }
 
         private void ShowPromotion()
@@ -275,7 +275,7 @@ namespace Meldedex
                     Pointsoldier_btn.interactable = true;
                     Sentiment_btn.interactable = true;
                     Training_btn.interactable = true;
-                    Gamedeploy.SaveDate();
+                    Gamedeploy.SaveData();
                     StopCoroutine("PointsoldierCoutDown");
                     yield break;
                 }
@@ -298,7 +298,7 @@ namespace Meldedex
                         // rule.
                         result = Random.Range(1, 6);
                         Gamedeploy.Exp -= 100;
-                        Gamedeploy.SaveDate();
+                        Gamedeploy.SaveData();
                         return result;
                     }
                     break;
@@ -307,7 +307,7 @@ namespace Meldedex
                     {
                         result = Random.Range(5, 11);
                         Gamedeploy.Exp -= 500;
-                        Gamedeploy.SaveDate();
+                        Gamedeploy.SaveData();
                         return result;
                     }
                     break;
@@ -316,7 +316,7 @@ namespace Meldedex
                     {
                         result = Random.Range(15, 21);
                         Gamedeploy.Exp -= 1000;
-                        Gamedeploy.SaveDate();
+                        Gamedeploy.SaveData();
                         return result;
                     }
                     break;
@@ -325,7 +325,7 @@ namespace Meldedex
                     {
                         result = Random.Range(20, 31);
                         Gamedeploy.Exp -= 2000;
-                        Gamedeploy.SaveDate();
+                        Gamedeploy.SaveData();
                         return result;
                     }
                     break;

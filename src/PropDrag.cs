@@ -83,15 +83,15 @@ namespace Meldedex
                     }
                     pos.transform.GetChild(0).GetComponent<Text>().text = "Lv:" + currentlevel;
 
-                    Synthesis.Instance.ChageHourSilver(currentlevel);
+                    Synthesis.Instance.ChangeHourSilver(currentlevel);
                 }
 
                 // Slot tags are m_LevelType names; the enum value at level+1 must match the names
                 // in ReturnLevel.
-                m_LevelType _m_LevelType =(m_LevelType) (ReturnLevel(transform.parent.tag) + 1);
+                m_LevelType levelType =(m_LevelType) (ReturnLevel(transform.parent.tag) + 1);
 
-                pos.tag = _m_LevelType.ToString();
-                pos.transform.parent.tag = _m_LevelType.ToString();
+                pos.tag = levelType.ToString();
+                pos.transform.parent.tag = levelType.ToString();
 
                 // The source slot is marked empty before this item is destroyed.
                 transform.parent.tag = m_LevelType.zero.ToString();

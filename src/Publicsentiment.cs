@@ -76,7 +76,7 @@ namespace Meldedex
             // Pressing W draws and shows a random event immediately.
             if (Input.GetKeyDown(KeyCode.W))
             {
-                StoryIndex = Gamedeploy.GetRandmIndex();
+                StoryIndex = Gamedeploy.GetRandomIndex();
                 SetText(StoryIndex);
             }
         }
@@ -104,7 +104,7 @@ namespace Meldedex
                 else
                 {
                     //结束倒计时计算随机的事件
-                    StoryIndex = Gamedeploy.GetRandmIndex();
+                    StoryIndex = Gamedeploy.GetRandomIndex();
                     Debug.Log(StoryIndex);
                     SetText(StoryIndex);
                     yield break;
@@ -166,7 +166,7 @@ namespace Meldedex
                 int num=GetNum(str);
                 Gamedeploy.Popular += num;
                 Debug.Log("民意:" + Gamedeploy.Popular);
-                Gamedeploy.SaveDate();
+                Gamedeploy.SaveData();
             }
 
             if (str.Contains("阅历"))
@@ -174,7 +174,7 @@ namespace Meldedex
                 int num = GetNum(str);
                 Gamedeploy.Exp += num;
                 Debug.Log("阅历" + num);
-                Gamedeploy.SaveDate();
+                Gamedeploy.SaveData();
             }
 
             Debug.Log("获取：" + Gamedeploy.m_reward[StoryIndex][ClickIndex]);
@@ -197,7 +197,7 @@ namespace Meldedex
                 }
                 Gamedeploy.Silver -= num;
                 Debug.Log("白银:" + Gamedeploy.Silver);
-                Gamedeploy.SaveDate();
+                Gamedeploy.SaveData();
                 return true;
             }
             else

@@ -66,7 +66,7 @@ namespace Meldedex
 
         public Button m_BeginBtn;
 
-        private int IsFrist;
+        private int IsFirst;
 
         private void Awake()
         {
@@ -76,18 +76,18 @@ namespace Meldedex
             //判断如果“第一次”数据为0，该玩家为第一次，界面显示IsfristBg，更改该值为“1”
            if(PlayerPrefs.GetInt("第一次")== 0)
            {
-                IsFrist =1;
-                PlayerPrefs.SetInt("第一次", IsFrist);
+                IsFirst =1;
+                PlayerPrefs.SetInt("第一次", IsFirst);
                 //界面显示IsfristBg
-                MainBg.Instance.ShowFristBG();
-                // On first launch the field defaults are written, so later Getdate calls load
+                MainBg.Instance.ShowFirstBG();
+                // On first launch the field defaults are written, so later GetData calls load
                 // them.
-                Gamedeploy.SaveDate();
+                Gamedeploy.SaveData();
            }
             //为第二次及其以后进行游戏的玩家获取数据
            else
            {
-                Gamedeploy.Getdate();
+                Gamedeploy.GetData();
            }
         }
         // Start is called before the first frame update
@@ -222,16 +222,16 @@ namespace Meldedex
         /// <summary>
         /// 获取随机数，概率性根据不同的概率结果
         /// </summary>
-        public int GetRandmIndex()
+        public int GetRandomIndex()
         {
-            // Same weighted draw as Gamedeploy.GetRandmIndex; the two must use the same table.
-            int randm = UnityEngine.Random.Range(1, 101);
+            // Same weighted draw as Gamedeploy.GetRandomIndex; the two must use the same table.
+            int roll = UnityEngine.Random.Range(1, 101);
             int num = 0;
             for (int i = 0; i < Gamedeploy.m_Probability.Count; i++)
             {
                 int p = Gamedeploy.m_Probability[i];
                 num += p;
-                if (randm < num)
+                if (roll < num)
                 {
                     return i;
                 }

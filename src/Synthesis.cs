@@ -92,7 +92,7 @@ namespace Meldedex
 
             m_Back_btn.onClick.AddListener(Backmain);
 
-            GteArms();
+            GetArms();
         }
 
         void OnEnable()
@@ -147,7 +147,7 @@ namespace Meldedex
                     // Experience is taken only after a free slot was found and filled.
                     Gamedeploy.Exp -= 500;
 
-                    Gamedeploy.SaveDate();
+                    Gamedeploy.SaveData();
 
                     break;
                 }
@@ -188,7 +188,7 @@ namespace Meldedex
         /// <summary>
         /// 加载武器
         /// </summary>
-        private void GteArms()
+        private void GetArms()
         {
 
             for (int i = 0; i < m_AllCarrier.Length; i++)
@@ -217,7 +217,7 @@ namespace Meldedex
         }
 
 
-        public void ChageHourSilver(int Idx)
+        public void ChangeHourSilver(int Idx)
         {
             // Called after two units of level Idx-1 merge into one of level Idx: both old incomes
             // are removed and the new one added. Idx must be at least 2, or the index goes
@@ -263,7 +263,7 @@ namespace Meldedex
         public void Addsilver()
         {
             Gamedeploy.Silver += HoursSilver;
-            Gamedeploy.SaveDate();
+            Gamedeploy.SaveData();
         }
 
         public void Addsilver(int Hours, string m_Str)
@@ -272,7 +272,7 @@ namespace Meldedex
             // unused.
             int m_Num = HoursSilver * Hours;
             Gamedeploy.Silver += m_Num;
-            Gamedeploy.SaveDate();
+            Gamedeploy.SaveData();
 
         }
 
@@ -284,7 +284,7 @@ namespace Meldedex
             HoursSilver -= price;
             Debug.Log("price:" + price);
             m_TimeObtain.text = HoursSilver.ToString();
-            Gamedeploy.SaveDate();
+            Gamedeploy.SaveData();
         }
 
         private void OnBeginAc(Sprite varS)

@@ -12,7 +12,7 @@ public class RuleTests
     {
         Play.Launch();
         Gamedeploy.Silver = 999;
-        Gamedeploy.SaveDate();
+        Gamedeploy.SaveData();
         Play.Launch(false);
         Assert.Equal(999, Gamedeploy.Silver);
         Assert.False(MainBg.Instance.m_FristBG.activeSelf);
@@ -49,8 +49,8 @@ public class RuleTests
         Play.Launch();
         for (int i = 0; i < 1000; i++)
         {
-            Assert.InRange(Gamedeploy.GetRandmIndex(), 0, Gamedeploy.m_stor.Count - 1);
-            Assert.InRange(ReadJson.Instance.GetRandmIndex(), 0, Gamedeploy.m_stor.Count - 1);
+            Assert.InRange(Gamedeploy.GetRandomIndex(), 0, Gamedeploy.m_stor.Count - 1);
+            Assert.InRange(ReadJson.Instance.GetRandomIndex(), 0, Gamedeploy.m_stor.Count - 1);
         }
     }
 
