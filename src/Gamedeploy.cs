@@ -118,8 +118,7 @@ namespace Meldedex
             // gives index 0, 20..39 gives 1, and so on; roll 100 matches no bucket.
             for (int i = 0; i < m_Probability.Count; i++)
             {
-                int p = m_Probability[i];
-                num += p;
+                num += m_Probability[i];
                 if (roll < num)
                 {
                     return i;

@@ -204,7 +204,7 @@ namespace Meldedex
 
         private void ClickSentiment()
         {
-            Pubilcsentimentbg.gameObject.SetActive(true);
+            Pubilcsentimentbg.SetActive(true);
             this.gameObject.SetActive(false);
             Debug.Log("民情");
         }
@@ -243,8 +243,7 @@ namespace Meldedex
         {
             // Shows the study price of the current rank; for example, after reaching 校尉 the text
             // shows 500.
-            int num = Gamedeploy.m_Study[Gamedeploy.m_Post[Gamedeploy.Prestige]];
-            string str = "阅历：" + num;
+            string str = "阅历：" + Gamedeploy.m_Study[Gamedeploy.m_Post[Gamedeploy.Prestige]];
             Artofwar_text.text = str;
             Etiquette_text.text = str;
             Moral_text.text = str;

@@ -110,8 +110,7 @@ namespace Meldedex
                 //判断分配白银的条件
                 if (AllOutTime > 3600)
                 {
-                    float num = AllOutTime / 3600;
-                    int outnum = int.Parse(Math.Floor(num).ToString());
+                    int outnum = (int)Math.Floor(AllOutTime / 3600);
                     m_synthesis.Addsilver(outnum, "1");
                 }
                 else//打开游戏计时器
@@ -229,8 +228,7 @@ namespace Meldedex
             int num = 0;
             for (int i = 0; i < Gamedeploy.m_Probability.Count; i++)
             {
-                int p = Gamedeploy.m_Probability[i];
-                num += p;
+                num += Gamedeploy.m_Probability[i];
                 if (roll < num)
                 {
                     return i;
@@ -244,8 +242,7 @@ namespace Meldedex
         public Data GetTextdata(int Index)
         {
             // m_Alldata is filled by Read, which Awake calls.
-            Data data = m_Alldata[Index];
-            return data;
+            return m_Alldata[Index];
         }
     }
 }

@@ -239,14 +239,13 @@ namespace Meldedex
         //获取退出时间
         public string Read()
         {
-            string m_Data = PlayerPrefs.GetString("退出时间");
-            return m_Data;
+            return PlayerPrefs.GetString("退出时间");
         }
 
         private void Backmain()
         {
             gameObject.SetActive(false);
-            m_GameBG.gameObject.SetActive(true);
+            m_GameBG.SetActive(true);
 
             // The leaving time is stored as the local culture's DateTime text, so reading it back
             // depends on the same culture.
@@ -270,8 +269,7 @@ namespace Meldedex
         {
             // Offline income: hourly income times whole hours, e.g. 120 × 3 = 360. m_Str is
             // unused.
-            int m_Num = HoursSilver * Hours;
-            Gamedeploy.Silver += m_Num;
+            Gamedeploy.Silver += HoursSilver * Hours;
             Gamedeploy.SaveData();
 
         }
@@ -290,7 +288,7 @@ namespace Meldedex
         private void OnBeginAc(Sprite varS)
         {
             m_TempImage.gameObject.SetActive(true);
-            m_TempImage.GetComponent<Image>().sprite = varS;
+            m_TempImage.sprite = varS;
 
         }
 
