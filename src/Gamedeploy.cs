@@ -101,7 +101,7 @@ namespace Meldedex
         { { "将士", 100 }, { "校尉", 300 }, { "将军", 500 }, { "元帅", 0 } };
 
         /// <summary>
-        /// 阅历 paid for one study click at each rank, as RandomProp takes it; the study buttons
+        /// 阅历 paid for one study click at each rank; RandomProp takes it and the study buttons
         /// show it.
         /// </summary>
         public static Dictionary<string, int> m_Study = new Dictionary<string, int>

@@ -291,39 +291,39 @@ namespace Meldedex
             switch (name)
             {
                 case "将士":
-                    if (Gamedeploy.Exp >= 100)
+                    if (Gamedeploy.Exp >= Gamedeploy.m_Study[name])
                     {
                         // Upper bound excluded: this gives 1 to 5. The other cases follow the same
                         // rule.
                         result = Random.Range(1, 6);
-                        Gamedeploy.Exp -= 100;
+                        Gamedeploy.Exp -= Gamedeploy.m_Study[name];
                         Gamedeploy.SaveData();
                         return result;
                     }
                     break;
                 case "校尉":
-                    if (Gamedeploy.Exp >= 500)
+                    if (Gamedeploy.Exp >= Gamedeploy.m_Study[name])
                     {
                         result = Random.Range(5, 11);
-                        Gamedeploy.Exp -= 500;
+                        Gamedeploy.Exp -= Gamedeploy.m_Study[name];
                         Gamedeploy.SaveData();
                         return result;
                     }
                     break;
                 case "将军":
-                    if (Gamedeploy.Exp >= 1000)
+                    if (Gamedeploy.Exp >= Gamedeploy.m_Study[name])
                     {
                         result = Random.Range(15, 21);
-                        Gamedeploy.Exp -= 1000;
+                        Gamedeploy.Exp -= Gamedeploy.m_Study[name];
                         Gamedeploy.SaveData();
                         return result;
                     }
                     break;
                 case "元帅":
-                    if (Gamedeploy.Exp >= 2000)
+                    if (Gamedeploy.Exp >= Gamedeploy.m_Study[name])
                     {
                         result = Random.Range(20, 31);
-                        Gamedeploy.Exp -= 2000;
+                        Gamedeploy.Exp -= Gamedeploy.m_Study[name];
                         Gamedeploy.SaveData();
                         return result;
                     }

@@ -255,7 +255,7 @@ namespace Meldedex
 
             SaveArms();
 
-            // Starts a one-hour timer, 60 * 60 = 3600, presumably seconds.
+            // Starts a one-hour timer: 60 * 60 = 3600 seconds.
             ReadJson.Instance.StartTiming(60 * 60);
         }
 
