@@ -90,7 +90,7 @@ namespace Meldedex
         /// <summary>
         /// Experience paid out per completed muster, keyed by rank name.
         /// </summary>
-        public static Dictionary<string, int> m_dic = new Dictionary<string, int>
+        public static Dictionary<string, int> m_PointsoldierExp = new Dictionary<string, int>
         { { "将士", 100 }, { "校尉", 200 }, { "将军", 400 }, { "元帅", 600 } };
 
         /// <summary>

@@ -269,7 +269,7 @@ namespace Meldedex
                 {
                     // The reward uses the rank at the moment of completion; for example, 将军 earns
                     // 400.
-                    Gamedeploy.Exp += Gamedeploy.m_dic[Gamedeploy.m_Post[Gamedeploy.Prestige]];
+                    Gamedeploy.Exp += Gamedeploy.m_PointsoldierExp[Gamedeploy.m_Post[Gamedeploy.Prestige]];
                     Pointsoldier_BG.SetActive(false);
                     Pointsoldier_btn.interactable = true;
                     Sentiment_btn.interactable = true;
